@@ -88,5 +88,9 @@ namespace NeocronSuite.Contracts.ViewModels
     public class DockManagerPaneViewModel
     {
         public bool IsVisible { get; set; }
+        public string Title { get; set; }
+        public object Content { get; set; }
+        public ImageSource Icon { get; set; }
+        public bool AllowClose { get; set; }
     }
 }
