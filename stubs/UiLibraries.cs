@@ -29,13 +29,12 @@ namespace uneX.Hurricane.Xaml
 
         public void Execute(object parameter)
         {
-            OnExecution?.Invoke(this, new UiCommandEventArgs<object> { Parameter = parameter });
+            OnExecution?.Invoke(this, new UiCommandEventArgs<object>());
         }
     }
 
     public class UiCommandEventArgs<T> : EventArgs
     {
-        public T Parameter { get; set; }
     }
 
     public static class ImageSourceHelper
