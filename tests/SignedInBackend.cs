@@ -14,7 +14,7 @@ namespace NeocronActivityPoints.Tests
 {
     /// <summary>
     /// Each test starts with a game master logged in and a backend holding two servers of a kept
-    /// category, one product, and characters on several worlds.
+    /// category, one product, and characters on several worlds, one of them without an account.
     /// </summary>
     public abstract class SignedInBackend
     {
@@ -34,6 +34,8 @@ namespace NeocronActivityPoints.Tests
             AddServer("Testserver", "TEST");
             NeocronBackend.ProductManagement.Products.Add(
                 new Products { Identifier = ProductId.ToString(), Name = "NCAP", Flags = 4 });
+            // Online on the searched world, but its account is not in the store.
+            AddCharacter("Retail", "1", 6, "Foxtrot", "1", 15);
             AddCharacter("Retail", "1", 1, "Alpha", "1", 10);
             AddCharacter("Retail", "1", 2, "Bravo", "1", 11);
             AddCharacter("Retail", "1", 3, "Charlie", "0", 12);

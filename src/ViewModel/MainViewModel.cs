@@ -352,10 +352,12 @@ namespace NeocronSuite.Plugins.NeocronActivityPoints.ViewModel
                                 var characterViewModel = new CharacterRecordViewModel();
                                 characterViewModel.Update(character);
                             
-                                // First() throws if no account is found for a character, which
-                                // ends the remaining lookups.
+                                // A character whose account is not found is skipped, so the
+                                // remaining lookups go on.
                                 var data =
-                                    NcapService.GetAccountData(Session.CurrentSession, character.Name,SearchAccountBy.CharacterName, server).First();
+                                    NcapService.GetAccountData(Session.CurrentSession, character.Name,SearchAccountBy.CharacterName, server).FirstOrDefault();
+                                if (data == null)
+                                    continue;
                                 var userRecord = new UserRecordViewModel();
                                 userRecord.Update(data);
 
