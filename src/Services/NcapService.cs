@@ -64,7 +64,7 @@ namespace NeocronSuite.Plugins.NeocronActivityPoints.Services
             {
                 return result;
             }
-            return new AccountBalanceResult(); ;
+            return new AccountBalanceResult();
         }
 
         /// <summary>
@@ -111,7 +111,7 @@ namespace NeocronSuite.Plugins.NeocronActivityPoints.Services
                     return result.Accounts;
                 }
             }
-            return new List<AccountData>();;
+            return new List<AccountData>();
         }
     }
 }

@@ -319,7 +319,7 @@ namespace NeocronSuite.Plugins.NeocronActivityPoints.ViewModel
                             {
                                 // Each account is granted separately; results are discarded, so
                                 // one failure does not stop the rest.
-                                selectedUserRecord.Grant(selectedUserRecord.AccountId,Product,Reason,(int)Ammount);
+                                selectedUserRecord.Grant(selectedUserRecord.AccountId,Product,Reason,Ammount);
                             }
                         }
                     });
