@@ -55,11 +55,11 @@ namespace NeocronSuite.Plugins.NeocronActivityPoints
         public void Start()
         {
             _mainViewModel = new MainViewModel(this);
-            var neocronActivityPointsOverViewText =
+            var neocronActivityPointsOverView =
                 new NeocronActivityPointsOverView { DataContext = _mainViewModel };
             // allowClose is false so the pane is only hidden and shown by the ribbon button, never
             // destroyed.
-            _paneViewModel = CommunicationManager.CreateView("Neocron Activity Points", neocronActivityPointsOverViewText,
+            _paneViewModel = CommunicationManager.CreateView("Neocron Activity Points", neocronActivityPointsOverView,
                 Icon, "", allowClose: false);
 
             var gmToolsTab = CommunicationManager.GeneralTab();
